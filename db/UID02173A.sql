@@ -44,3 +44,37 @@ INSERT INTO ZZUSQL_COLUMN VALUES ('QID02173A', 1, 'TODO_CODE', 'ZNTODOTM', 'TODO
   ('QID02173A', 6, 'USER_NAME01', 'ZNUSERTM', 'USER_NAME01'), ('QID02173A', 7, 'TRGT_FINAL', 'ZNTODOTM', 'TRGT_FINAL'),
   ('QID02173A', 8, 'TODO_CLASS', 'ZNTODOTM', 'TODO_CLASS'), ('QID02173A', 9, 'TODO_TAG', 'ZNTODOTM', 'TODO_TAG'),
   ('QID02173A', 10, 'TODO_RMKS', 'ZNTODOTM', 'TODO_RMKS');
+
+-- What the view reads: captions (UID_CODE '' for every screen), option lists, custom fields,
+-- field dependencies and button sets (NEED_VERIFIED: only for a loaded record).
+CREATE TABLE ZZCAPTION (UID_CODE TEXT, LABEL_ID TEXT, CAPTION TEXT, PRIMARY KEY (UID_CODE, LABEL_ID));
+CREATE TABLE ZZOPTION (OPT_CODE TEXT, ORDINAL INTEGER, OPT_VALUE TEXT, OPT_NAME01 TEXT, PRIMARY KEY (OPT_CODE, OPT_VALUE));
+CREATE TABLE ZZCDF (UID_CODE TEXT, CDF_CODE TEXT, CDF_NAME01 TEXT, CDF_TP_CODE TEXT, CDF_LENGTH INTEGER,
+  DECIMAL_POINT INTEGER, STATUS_CODE TEXT, COLUMN_NULLABLE TEXT, LABEL_ID TEXT, ORDINAL INTEGER, PRIMARY KEY (UID_CODE, CDF_CODE));
+CREATE TABLE ZZDEPEND (UID_CODE TEXT, FIELD_NAME TEXT, DEPEND_FIELD TEXT);
+CREATE TABLE ZZBTNS (BTNS_CODE TEXT, ORDINAL INTEGER, BTN_CODE TEXT, BTN_NAME01 TEXT, BTN_CLASS_CODE TEXT, NEED_VERIFIED INTEGER,
+  PRIMARY KEY (BTNS_CODE, BTN_CODE));
+
+INSERT INTO ZZCAPTION VALUES ('UID02173A', 'lbl_UID02173A', 'To-do list'), ('UID02173A', 'lbl_TODO_NAME01', 'To-do'),
+  ('UID02173A', 'lbl_TODO_CODE', 'Code'), ('UID02173A', 'lbl_PRIT_CODE', 'Priority'), ('UID02173A', 'lbl_TODO_STATUS', 'Status'),
+  ('UID02173A', 'lbl_LOGON_ID', 'Owner'), ('UID02173A', 'lbl_USER_NAME01', 'Owner name'), ('UID02173A', 'lbl_TRGT_START', 'Planned start'),
+  ('UID02173A', 'lbl_TRGT_FINAL', 'Planned finish'), ('UID02173A', 'lbl_START_DATE', 'Started'), ('UID02173A', 'lbl_FINAL_DATE', 'Finished'),
+  ('UID02173A', 'lbl_TODO_CLASS', 'Class'), ('UID02173A', 'lbl_TODO_TAG', 'Tag'), ('UID02173A', 'lbl_TODO_RMKS', 'Remarks'),
+  ('UID02173A', 'lbl_ZZLOOKUP_ANY_COLUMN', 'Any column'),
+  ('', 'lbl_USECURITY_CODE1', 'Security code 1'), ('', 'lbl_USECURITY_CODE2', 'Security code 2'), ('', 'lbl_USECURITY_CODE3', 'Security code 3'),
+  ('', 'lbl_USECURITY_CODE4', 'Security code 4'), ('', 'lbl_USECURITY_CODE5', 'Security code 5'), ('', 'lbl_USECURITY_CODE6', 'Security code 6'),
+  ('', 'lbl_USECURITY_RIGHT', 'Security right'), ('', 'lbl_USTAGE_CODE', 'Stage'), ('', 'lbl_UZADD_DATE', 'Added on'),
+  ('', 'lbl_UZADD_USER', 'Added by'), ('', 'lbl_UZCHG_DATE', 'Changed on'), ('', 'lbl_UZCHG_USER', 'Changed by'),
+  ('', 'lbl_UXDIR_CODE', 'Folder'), ('', 'lbl_XUID_CODE', 'Screen'), ('', 'lbl_Date_Column_Title', 'yyyy-mm-dd'), ('', 'lbl_LOOKUP', 'Look up'),
+  ('', 'DataMiss', 'must be filled in'), ('', 'DataNotFd', 'not found'), ('', 'DataExist', 'exists already'),
+  ('', 'DataEOF', 'this is the last record'), ('', 'DataBOF', 'this is the first record'), ('', 'DataBlank', 'there are no records'),
+  ('', 'NotAccessRight', 'you may not open this screen'), ('', 'NotAddnewRight', 'you may not add'),
+  ('', 'NotUpdateRight', 'you may not change'), ('', 'NotDeleteRight', 'you may not delete');
+INSERT INTO ZZOPTION VALUES ('OPT_PRIT_CODE', 1, '01', 'Critical'), ('OPT_PRIT_CODE', 2, '02', 'Urgent'), ('OPT_PRIT_CODE', 3, '03', 'High'),
+  ('OPT_PRIT_CODE', 4, '04', 'Medium'), ('OPT_PRIT_CODE', 5, '05', 'Low'), ('OPT_PRIT_CODE', 6, '06', 'Some day'),
+  ('OPT_TODO_STATUS', 1, 'OPEN', 'Open'), ('OPT_TODO_STATUS', 2, 'WORK', 'In progress'), ('OPT_TODO_STATUS', 3, 'DONE', 'Done'),
+  ('OPT_TODO_STATUS', 4, 'DROP', 'Dropped');
+INSERT INTO ZZBTNS VALUES ('BASIC', 1, 'FIRST', 'First', 'BASIC', 0), ('BASIC', 2, 'PREV', 'Previous', 'BASIC', 0),
+  ('BASIC', 3, 'NEXT', 'Next', 'BASIC', 0), ('BASIC', 4, 'LAST', 'Last', 'BASIC', 0), ('BASIC', 5, 'New', 'New', 'BASIC', 0),
+  ('BASIC', 6, 'ADDNEW', 'Add', 'BASIC', 0), ('BASIC', 7, 'UPDATE', 'Save', 'BASIC', 1), ('BASIC', 8, 'DELETE', 'Delete', 'BASIC', 1),
+  ('BASIC', 9, 'CANCEL', 'Cancel', 'BASIC', 0);

@@ -36,8 +36,13 @@ namespace Ixlelin.UserPanel
         public string ATVT_CODE = "";
         public string DATA_STATUS_CODE = "";
         public string P_DATA = "";
-        public string PK_DATA = "";
         public Wxf Wxf;
         public List<LogisticException> Exceptions = new List<LogisticException>();
+
+        /// <summary>The record's key as the searches and the grid write it.</summary>
+        public string PK_DATA
+        {
+            get { return TODO_CODE == "" ? "" : ZZGeneral.Base64Encoder("TODO_CODE=" + TODO_CODE); }
+        }
     }
 }

@@ -5,9 +5,9 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
+using System.IO;
 using System.Text;
 using System.Web;
-using System.Web.Hosting;
 using Dot.StreamObject;
 using Ixlelin.Framework.Business;
 using Ixlelin.Framework.Util;
@@ -46,6 +46,15 @@ namespace Ixlelin.Framework
         public static bool IsTrue(string value)
         {
             return Array.IndexOf(new string[] { "YES", "Y", "TRUE", "1" }, value.ToUpperInvariant()) >= 0;
+        }
+
+        /// <summary>Every row of a query.</summary>
+        public static List<VContexts> All(DataTable objTable)
+        {
+            List<VContexts> rows = new List<VContexts>();
+            foreach (DataRow objRow in objTable.Rows)
+                rows.Add(new VContexts(objRow));
+            return rows;
         }
 
         /// <summary>The first row of a query, or no values.</summary>
@@ -215,7 +224,7 @@ namespace Ixlelin.Framework
 
         public void XDeclareStart() { Columns.Clear(); }
 
-        public void XDeclare(AttributeMapping objAttribute) { Columns.Add(objAttribute.Name, typeof(object)); }
+        public void XDeclare(AttributeMapping objAttribute) { Columns.Add(objAttribute.Name, typeof(string)); }
 
         public void XDeclareFinal() { Columns.Add("PK_DATA", typeof(string)); }
 
@@ -263,11 +272,87 @@ namespace Ixlelin.Framework
             return HttpContext.Current == null ? "" : HttpContext.Current.Request[name] ?? "";
         }
 
-        /// <summary>The SQLite file of the DbName app setting; a "~/" path lies in the web application.</summary>
+        private static string _DbName;
+
+        /// <summary>The SQLite file of the DbName app setting (App_Data/UID02173A.db when unset), read once; a relative path lies in the application's folder.</summary>
         public static string DbName()
         {
-            string value = ConfigurationManager.AppSettings["DbName"] ?? "";
-            return value.StartsWith("~") && HostingEnvironment.IsHosted ? HostingEnvironment.MapPath(value) : value;
+            return _DbName ?? (_DbName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["DbName"] ?? "App_Data/UID02173A.db"));
+        }
+    }
+
+    /// <summary>The captions of ZZCAPTION: those of a screen, then those of every screen (UID_CODE ''), else the label itself.</summary>
+    public class ZZCaptions
+    {
+        public string DbName = "";
+        private VContexts Captions = new VContexts();
+
+        public void LoadCaption()
+        {
+            foreach (DataRow objRow in new StreamContext(DbName).Select("SELECT UID_CODE, LABEL_ID, CAPTION FROM ZZCAPTION").Rows)
+                Captions[objRow[0] + "|" + objRow[1]] = (string)objRow[2];
+        }
+
+        public string Caption(string UID_CODE, string LABEL_ID)
+        {
+            string caption = Captions[UID_CODE + "|" + LABEL_ID];
+            return caption != "" ? caption : Caption(LABEL_ID);
+        }
+
+        public string Caption(string LABEL_ID)
+        {
+            string caption = Captions["|" + LABEL_ID];
+            return caption != "" ? caption : LABEL_ID;
+        }
+    }
+
+    /// <summary>Sign-in stand-in: a live block of ZZLIVE_BLOCK names the signed-in user and language.</summary>
+    public class XLiveManagement
+    {
+        private static XLiveManagement objInstance = new XLiveManagement();
+        public string DbName = "";
+
+        public static XLiveManagement getInstance() { return objInstance; }
+
+        public VContexts this[string ZZLiveBlock]
+        {
+            get { return VContexts.First(new StreamContext(DbName).Select("SELECT LOGON_ID, LOGON_LANG FROM ZZLIVE_BLOCK WHERE LIVE_BLOCK = @p0", ZZLiveBlock)); }
+        }
+    }
+
+    /// <summary>The custom fields of ZZCDF set up for a screen, in ORDINAL order.</summary>
+    public class ZZCDF : BLogic
+    {
+        public string UID_CODE = "";
+        public List<VContexts> ZZCDFS = new List<VContexts>();
+
+        public void Process()
+        {
+            ZZCDFS = VContexts.All(Trans.Select("SELECT * FROM ZZCDF WHERE UID_CODE = @p0 ORDER BY ORDINAL", UID_CODE));
+        }
+    }
+
+    /// <summary>The buttons of the ";" list of sets in BTNS_CODE, from ZZBTNS; some only for a loaded (Verified) record.</summary>
+    public class ZZBTNS : BLogic
+    {
+        public string BTNS_CODE = "";
+        public string UID_CODE = "";
+        public string BTN_CLASS_CODE = "";
+        public string VIEW_STAGEU_CODE = "";
+        public string DATA_STATUS_CODE = "";
+        public UI.WebBTNS XWebBTNS = new UI.WebBTNS();
+
+        public void Process()
+        {
+            foreach (string code in BTNS_CODE.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                foreach (DataRow objRow in Trans.Select("SELECT BTN_CODE, BTN_NAME01, NEED_VERIFIED FROM ZZBTNS WHERE BTNS_CODE = @p0"
+                    + " AND (@p1 = '' OR BTN_CLASS_CODE = @p1) ORDER BY ORDINAL", code, BTN_CLASS_CODE).Rows)
+                {
+                    if (Convert.ToInt32(objRow[2]) == 0 || DATA_STATUS_CODE == "Verified")
+                        XWebBTNS.Add((string)objRow[0], (string)objRow[1]);
+                }
+            }
         }
     }
 

@@ -9,12 +9,12 @@ using Xunit;
 
 public class UID02173AMTests
 {
-    private readonly StreamContext Trans = NewDatabase();
+    private readonly StreamContext Trans = NewDatabase(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db"));
 
     /// <summary>A fresh SQLite file made from db/UID02173A.sql.</summary>
-    public static StreamContext NewDatabase()
+    public static StreamContext NewDatabase(string path)
     {
-        string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
         File.WriteAllBytes(path, new byte[0]);
         StreamContext objTrans = new StreamContext(path);
         objTrans.Execute(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UID02173A.sql")));
