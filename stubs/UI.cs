@@ -415,7 +415,7 @@ namespace Ixlelin.Framework.UI
             objCaptions.LoadCaption();
             StringBuilder html = new StringBuilder("<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>"
                 + HttpUtility.HtmlEncode(objCaptions.Caption(UID_CODE, "lbl_" + UID_CODE)) + "</title>"
-                + "<style>.error{color:#b00}.grid td,.grid th{border:1px solid #ccc;padding:2px 6px}.selected{background:#ffd}th{text-align:left}</style></head><body>"
+                + "<style>.error{color:#b00}.grid td,.grid th{border:1px solid #ccc;padding:2px 6px}.selected{background:#ffd}th{text-align:left}input[readonly]{background:#eee}</style></head><body>"
                 + "<form method=\"post\" action=\"" + Request.Path + "\"><input type=\"hidden\" name=\"IsPostBack\" value=\"1\">");
             foreach (string key in new string[] { "ZZLiveBlock", "LOGON_LANG", "ZZEventOpts", "ZZEventStage", "ZZVIEW_STATUS_CODE", "ZZVIEW_STAGEU_CODE", "ZZXUID_CODE", "ZZUSQL_CODE" })
                 html.Append("<input type=\"hidden\" name=\"" + key + "\" value=\"" + HttpUtility.HtmlAttributeEncode(WindowsStatus[key]) + "\">");
