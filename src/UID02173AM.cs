@@ -175,7 +175,7 @@ namespace Ixlelin.UserPanel
             objZZQLite.Make();
             QueryRows sqlReader = new QueryRows(Trans);
             sqlReader.CommandText = objZZQLite.SQLStatement;
-            sqlReader.Top = 10;
+            sqlReader.Top = objEventArgs.Top;
             sqlReader.Open();
             Wxf objWxf = new Wxf();
             objWxf.XDeclareStart();
@@ -495,6 +495,7 @@ namespace Ixlelin.UserPanel
             objRetrieveEntity = new CriteriaRetrieve(typeof(ZNTODOTMEntity));
             objCondition = objRetrieveEntity.NewCondition();
             objCondition.Equals("TODO_CODE", _Entity.TODO_CODE);
+            _DataPermission.TABLE_NAME = "ZNTODOTM";
             _DataPermission.UpdateCondition(objCondition);
             EntityObject objEntity = Trans.RetrieveEntity(objRetrieveEntity);
             if (objEntity != null)

@@ -680,6 +680,8 @@ namespace Ixlelin.UserPanel
 			objZZBTNS1.DATA_STATUS_CODE = _UID02173AEntity.DATA_STATUS_CODE;
 			objZZBTNS1.Process();
 			oWindow.AddToolBar(objWebBTNS);
+			oWindow.AddToolBar(objZZBTNS.XWebBTNS);
+			oWindow.AddToolBar(objZZBTNS1.XWebBTNS);
 			
 			
 			// The view codes are written back into the window status so that OnInit on the next

@@ -85,10 +85,12 @@ namespace Ixlelin.Framework
                 + " FROM ZZDATA_RIGHT WHERE TABLE_NAME = @p0 AND LOGON_ID = @p1", TABLE_NAME, ZZLOGON_ID));
         }
 
+        /// <summary>Limits a retrieve to the rows that the rules of TABLE_NAME let the user reach.</summary>
         public void AccessCondition(Condition objCondition)
         {
             if (objCondition.EntityType.GetField("ZSECURITY_CODE1") == null)
                 return;
+            DataAccessRight();
             for (int i = 1; i <= 6; i++)
             {
                 string code = ACCESS_AUTH.getValue("SECURITY_CODE" + i);

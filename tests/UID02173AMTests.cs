@@ -162,6 +162,14 @@ public class UID02173AMTests
         Assert.Equal(1, objWxf.Rows.Count);
         Assert.Equal("Pay rent", objWxf.Rows[0]["TODO_NAME01"]);
         Assert.Equal(ZZGeneral.Base64Encoder("TODO_CODE=TD0000000002"), objWxf.Rows[0]["PK_DATA"]);
+
+        for (int i = 1; i <= 11; i++)
+            Add("Call " + i);
+        objArgs = new XEventArgs();
+        objArgs.Top = 12;
+        objArgs.Data["T1"] = "ZNTODOTM.TODO_NAME01";
+        objArgs.Data["V1"] = "call";
+        Assert.Equal(11, Model("ADMIN").Search(objArgs, new UID02173AE()).Wxf.Rows.Count);
     }
 
     [Fact]

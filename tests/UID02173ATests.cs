@@ -60,6 +60,10 @@ public class UID02173ATests
         Assert.Contains("<option value=\"06\">Some day</option>", html);
         Assert.Contains("<option value=\"DONE\">Done</option>", html);
         Assert.Contains("value=\"FIRST\">First</button>", html);
+        Trans.Execute("INSERT INTO ZZBTNS VALUES ('UID02173A_FUNS', 1, 'UserDefine', 'Recount', 'FUNS', 0), ('UID02173A', 1, 'PRINT', 'Print', 'PRINT', 0)");
+        html = Get("");
+        Assert.Contains("value=\"UserDefine\">Recount</button>", html);
+        Assert.Contains("value=\"PRINT\">Print</button>", html);
         Assert.Contains("<th>Security code 1</th>", html);
         Assert.Equal(15, Rows(html));
         Assert.Equal(1, Rows(Get("Wxf_PAGE=1")));
