@@ -179,9 +179,8 @@ namespace Ixlelin.UserPanel
             sqlReader.Open();
             Wxf objWxf = new Wxf();
             objWxf.XDeclareStart();
-            foreach (AttributeMapping sObjectAttribute in objZZQLite.AttributeMappings)
+            foreach (AttributeMapping objAttribute in objZZQLite.AttributeMappings)
             {
-                AttributeMapping objAttribute = (AttributeMapping)sObjectAttribute;
                 objWxf.XDeclare(objAttribute);
             }
             objWxf.XDeclareFinal();
@@ -193,9 +192,8 @@ namespace Ixlelin.UserPanel
                 strPK_DATA = "";
                 objWxf.AddNew();
                 int iPosition = 0;
-                foreach (AttributeMapping sObjectAttribute in objZZQLite.AttributeMappings)
+                foreach (AttributeMapping objAttribute in objZZQLite.AttributeMappings)
                 {
-                    AttributeMapping objAttribute = (AttributeMapping)sObjectAttribute;
                     object oValue = sqlReader[iPosition];
                     objWxf[objAttribute.Name] = oValue;
                     objZZCOLUMN.getDefault(objAttribute.TableName, objAttribute.ColumnName);
