@@ -657,31 +657,31 @@ namespace Ixlelin.UserPanel
 			objdbToolbar.BTNS_CODE = "BASIC;" ;
 			objdbToolbar.UID_CODE = UID_CODE;
 			objdbToolbar.Trans = Trans;
-			// Both toolbars follow the data status of the loaded entity. Set the entity before
+			// All the toolbars follow the data status of the loaded entity. Set the entity before
 			// calling Render.
 			objdbToolbar.DATA_STATUS_CODE = _UID02173AEntity.DATA_STATUS_CODE;
 			objdbToolbar.Process();
 			objWebBTNS = objdbToolbar.XWebBTNS;
 			
-			ZZBTNS objZZBTNS = new ZZBTNS();
-			objZZBTNS.BTNS_CODE = "UID02173A_FUNS;Basic_VFS";
-			objZZBTNS.UID_CODE = UID_CODE;
-			objZZBTNS.BTN_CLASS_CODE = "FUNS";
-			objZZBTNS.Trans = Trans;
-			objZZBTNS.DATA_STATUS_CODE = _UID02173AEntity.DATA_STATUS_CODE;
-			objZZBTNS.Process();
+			ZZBTNS objZZBTNS_FUNS = new ZZBTNS();
+			objZZBTNS_FUNS.BTNS_CODE = "UID02173A_FUNS;Basic_VFS";
+			objZZBTNS_FUNS.UID_CODE = UID_CODE;
+			objZZBTNS_FUNS.BTN_CLASS_CODE = "FUNS";
+			objZZBTNS_FUNS.Trans = Trans;
+			objZZBTNS_FUNS.DATA_STATUS_CODE = _UID02173AEntity.DATA_STATUS_CODE;
+			objZZBTNS_FUNS.Process();
 
-			ZZBTNS objZZBTNS1 = new ZZBTNS();
-			objZZBTNS1.BTNS_CODE = "ADVANCE;UID02173A";
-			objZZBTNS1.UID_CODE = UID_CODE;
-			objZZBTNS1.BTN_CLASS_CODE = "PRINT";
-			objZZBTNS1.VIEW_STAGEU_CODE = ZZVIEW_STAGEU_CODE;
-			objZZBTNS1.Trans = Trans;
-			objZZBTNS1.DATA_STATUS_CODE = _UID02173AEntity.DATA_STATUS_CODE;
-			objZZBTNS1.Process();
+			ZZBTNS objZZBTNS_PRINT = new ZZBTNS();
+			objZZBTNS_PRINT.BTNS_CODE = "ADVANCE;UID02173A";
+			objZZBTNS_PRINT.UID_CODE = UID_CODE;
+			objZZBTNS_PRINT.BTN_CLASS_CODE = "PRINT";
+			objZZBTNS_PRINT.VIEW_STAGEU_CODE = ZZVIEW_STAGEU_CODE;
+			objZZBTNS_PRINT.Trans = Trans;
+			objZZBTNS_PRINT.DATA_STATUS_CODE = _UID02173AEntity.DATA_STATUS_CODE;
+			objZZBTNS_PRINT.Process();
 			oWindow.AddToolBar(objWebBTNS);
-			oWindow.AddToolBar(objZZBTNS.XWebBTNS);
-			oWindow.AddToolBar(objZZBTNS1.XWebBTNS);
+			oWindow.AddToolBar(objZZBTNS_FUNS.XWebBTNS);
+			oWindow.AddToolBar(objZZBTNS_PRINT.XWebBTNS);
 			
 			
 			// The view codes are written back into the window status so that OnInit on the next
